@@ -31,7 +31,7 @@ namespace WindowsLiveMessengerAddin
             System.Drawing.Image img = null;
             try
             {
-                img = new System.Drawing.Bitmap(typeof (Addin), "Resources\\ni.jpg");
+                img = new System.Drawing.Bitmap(typeof (Addin), "Resources.ni.jpg");
             }
             catch (Exception)
             {
