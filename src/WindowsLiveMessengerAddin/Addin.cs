@@ -76,12 +76,11 @@ namespace WindowsLiveMessengerAddin
         {
             if (e.TextMessage.Contains("porn") || e.TextMessage.Contains("pron") || e.TextMessage.Contains("porno"))
             {
-                string titleString = "WARNING";
                 System.Text.StringBuilder message = new System.Text.StringBuilder();
                 message.Append("MESSAGE TO ALL PEOPLE AROUND:\n");
                 message.Append(e.UserFrom.Email);
                 message.Append(" is sending PORN to this nice little nerd!!!");
-                MessageBox.Show(message.ToString(), titleString, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                MessageBox.Show(message.ToString(), "WARNING", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 for (int i = 0; i < 10; i++)
                 {
                     SystemSounds.Exclamation.Play();
